@@ -12,7 +12,6 @@ using System.Net;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
-using DetectGeoLocation;
 using MediaPortal.Configuration;
 using Microsoft.Win32;
 using Variables = WorldWeather.Variables;
@@ -311,7 +310,7 @@ namespace WorldWeatherLite
     private void buttonLocationCheck_Click(string zone)
     {
       Cursor = Cursors.WaitCursor;
-      DetectGeoLocation.DetectGeoLocation get = new DetectGeoLocation.DetectGeoLocation();
+      DetectGeoLocation get = new DetectGeoLocation();
       var locations = !string.IsNullOrEmpty(zone) ? get.GetGeoLocationByName(zone) : get.GetGeoLocationByIP(GetIPAddress());
       Cursor = Cursors.Default;
 
@@ -368,10 +367,7 @@ namespace WorldWeatherLite
     /// </summary>
     private void RegisterLink(LinkLabel linklabel, string action)
     {
-      LinkLabel.Link link = new LinkLabel.Link();
-      link.Start = 0;
-      link.Length = linklabel.Text.Length;
-      link.LinkData = action;
+      LinkLabel.Link link = new LinkLabel.Link(0, linklabel.Text.Length, action);
       linklabel.Links.Add(link);
     }
 
