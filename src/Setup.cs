@@ -1735,8 +1735,8 @@ namespace WorldWeatherLite
           zipCodeLanguage.SelectedIndex = GetSettingAsNumber(reader, zipname, Constants.ZIPCODE2, 0);
           zipTimezoneMode.SelectedIndex = GetSettingAsNumber(reader, zipname, Constants.TIMEZONE, 0);
           zipTimezoneLanguage.SelectedIndex = GetSettingAsNumber(reader, zipname, Constants.TIMEZONELANG, 0);
-          // Stored timezone indexes outside 0..GetTimezoneCount() fall back to 0.
-          zipTimezone.SelectedIndex = GetSettingAsNumber(reader, zipname, Constants.TIMEZONELOCATION, 0, 0, GetTimezoneCount(), 0);
+          // Stored timezone indexes outside 0..GetTimezoneCount() - 1 fall back to 0.
+          zipTimezone.SelectedIndex = GetSettingAsNumber(reader, zipname, Constants.TIMEZONELOCATION, 0, 0, GetTimezoneCount() - 1, 0);
           tbZipLonlit.Text = GetSettingAsString(reader, zipname, Constants.TIMEZONELON, string.Empty);
           tbZipLatlit.Text = GetSettingAsString(reader, zipname, Constants.TIMEZONELAT, string.Empty);
         }
