@@ -63,6 +63,7 @@ namespace WorldWeatherLite
             if (useHash)
             {
                 array = new MD5CryptoServiceProvider().ComputeHash(array);
+                Array.Resize(ref array, secretLenght / 8);
             }
             return array;
         }
@@ -110,7 +111,7 @@ namespace WorldWeatherLite
                         break;
                     case EncryptionType.TripleDES:
                         byte[] array2 = DeriveKeyBytes(key, 128, useHash);
-                        transform = new AesCryptoServiceProvider().CreateEncryptor(array2, array2);
+                        transform = new TripleDESCryptoServiceProvider().CreateEncryptor(array2, array2);
                         break;
                     case EncryptionType.RC2:
                         byte[] array5 = DeriveKeyBytes(key, 128, useHash);
@@ -156,7 +157,7 @@ namespace WorldWeatherLite
                         break;
                     case EncryptionType.TripleDES:
                         byte[] array2 = DeriveKeyBytes(key, 128, useHash);
-                        transform = new AesCryptoServiceProvider().CreateDecryptor(array2, array2);
+                        transform = new TripleDESCryptoServiceProvider().CreateDecryptor(array2, array2);
                         break;
                     case EncryptionType.RC2:
                         byte[] array5 = DeriveKeyBytes(key, 128, useHash);

@@ -1,4 +1,7 @@
 using System;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
 using Xunit;
 
 namespace WorldWeatherLite.Tests
@@ -8,6 +11,7 @@ namespace WorldWeatherLite.Tests
     [Theory]
     [InlineData(Encryption.EncryptionType.AES, true)]
     [InlineData(Encryption.EncryptionType.DES, false)]
+    [InlineData(Encryption.EncryptionType.DES, true)]
     [InlineData(Encryption.EncryptionType.TripleDES, true)]
     [InlineData(Encryption.EncryptionType.RC2, true)]
     [InlineData(Encryption.EncryptionType.Rijndael, true)]
@@ -20,6 +24,18 @@ namespace WorldWeatherLite.Tests
       Assert.NotEqual("key-1234", encrypted);
       Assert.Equal("key-1234", encryption.Decrypt(encrypted, "password", type, useHash));
       Assert.Equal(string.Empty, encryption.Decrypt(encrypted, "another", type, useHash));
+    }
+
+    [Fact]
+    public void TripleDESGivesWhatAnyTripleDESReads()
+    {
+      // The password, repeated to 16 characters and hashed, is the key; its first 8 bytes are the IV.
+      byte[] key = MD5.Create().ComputeHash(Encoding.ASCII.GetBytes("passwordpassword"));
+      byte[] encrypted = Convert.FromBase64String(new Encryption().Encrypt("key-1234", "password", Encryption.EncryptionType.TripleDES, true));
+
+      byte[] plain = TripleDES.Create().CreateDecryptor(key, key.Take(8).ToArray()).TransformFinalBlock(encrypted, 0, encrypted.Length);
+
+      Assert.Equal("key-1234", Encoding.UTF8.GetString(plain));
     }
 
     [Fact]
