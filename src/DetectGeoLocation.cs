@@ -159,9 +159,10 @@ namespace WorldWeatherLite
 				WebTimeoutClient client = new WebTimeoutClient();
 				client.Timeout = this.Timeout;
 				client.Credentials = this.Credential;
-				Stream stream = client.OpenRead(new Uri(url));
+				Stream stream = null;
 				try
 				{
+					stream = client.OpenRead(new Uri(url));
 					if (stream != null)
 					{
 						XmlTextReader reader = new XmlTextReader(new StreamReader(stream, encoding));
@@ -285,7 +286,6 @@ namespace WorldWeatherLite
 						}
 						stream.Dispose();
 					}
-					client.Dispose();
 				}
 				finally
 				{
@@ -293,6 +293,7 @@ namespace WorldWeatherLite
 					{
 						stream.Dispose();
 					}
+					client.Dispose();
 				}
 				if (this.IsValidLocation(location))
 				{
@@ -315,10 +316,10 @@ namespace WorldWeatherLite
 			switch (provider)
 			{
 				case DetectGeoLocation.GeoLocationNameProvider.MSN:
-					url = string.Format(IntegrityGuard.ba(-715001342), city);
+					url = string.Format(IntegrityGuard.ba(-715001342), WebUtility.UrlEncode(city));
 					break;
 				case DetectGeoLocation.GeoLocationNameProvider.Google:
-					url = string.Format(IntegrityGuard.ba(-715001264), city);
+					url = string.Format(IntegrityGuard.ba(-715001264), WebUtility.UrlEncode(city));
 					break;
 			}
 			List<DetectGeoLocation.GeoLocation> result;
@@ -330,9 +331,10 @@ namespace WorldWeatherLite
 				client.Timeout = this.Timeout;
 				client.Credentials = this.Credential;
 				string value = string.Empty;
-				Stream stream = client.OpenRead(new Uri(url));
+				Stream stream = null;
 				try
 				{
+					stream = client.OpenRead(new Uri(url));
 					if (stream != null)
 					{
 						XmlTextReader reader = new XmlTextReader(new StreamReader(stream, Encoding.UTF8));
@@ -441,7 +443,6 @@ namespace WorldWeatherLite
 						}
 						stream.Dispose();
 					}
-					client.Dispose();
 				}
 				finally
 				{
@@ -449,6 +450,7 @@ namespace WorldWeatherLite
 					{
 						stream.Dispose();
 					}
+					client.Dispose();
 				}
 				result = (locations.Count > 0) ? locations : null;
 			}

@@ -124,15 +124,15 @@ namespace WorldWeatherLite
 
     private string GetIPAddress()
     {
+      WebClient client = new WebClient();
       try
       {
-        WebClient client = new WebClient();
         string ip = client.DownloadString(Constants.IP_URL);
         ip = new Regex("([0-9]{1,3}\\.){3}[0-9]{1,3}").Match(ip).Value;
-        client.Dispose();
         return ip;
       }
       catch { return string.Empty; }
+      finally { client.Dispose(); }
     }
 
     /// <summary>
@@ -145,7 +145,7 @@ namespace WorldWeatherLite
 
       if (key != null)
       {
-        string browser = key.GetValue(null).ToString();
+        string browser = key.GetValue(null, string.Empty).ToString();
         key.Close();
         if (!string.IsNullOrEmpty(browser))
         {
@@ -354,7 +354,7 @@ namespace WorldWeatherLite
       tbZipWOEID.Text = !string.IsNullOrEmpty(location.CityCode) ? location.CityCode : string.Empty;
       tbZipCode.Text = !string.IsNullOrEmpty(location.PostalCode) ? location.PostalCode : string.Empty;
       cbZipCountry.Text = !string.IsNullOrEmpty(location.Country) ? location.Country : string.Empty;
-      // Formats invariantly and then swaps any comma for the current decimal separator, so the
+      // Formats invariantly and then swaps its point for the current decimal separator, so the
       // text matches what the user's culture expects. For example, 14.42 is shown as "14,42" under
       // a comma-decimal culture.
       tbZipLonlit.Text = location.Longitude.ToString(CultureInfo.InvariantCulture).Replace(Constants.COMMA, NumberFormatInfo.CurrentInfo.NumberDecimalSeparator);
