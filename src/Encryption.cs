@@ -39,33 +39,33 @@ namespace WorldWeatherLite
         }
 
         [DllImport("netapi32.dll", EntryPoint = "NetGetJoinInformation", CharSet = CharSet.Unicode, SetLastError = true)]
-        internal static extern int NetGetJoinInformation(string p0, out IntPtr p1, out JoinNameKind p2);
+        internal static extern int NetGetJoinInformation(string serverName, out IntPtr nameBuffer, out JoinNameKind status);
         [DllImport("netapi32.dll", EntryPoint = "NetApiBufferFree", SetLastError = true)]
-        internal static extern int NetApiBufferFree(IntPtr p0);
+        internal static extern int NetApiBufferFree(IntPtr buffer);
 
         /// <summary>
         /// 获取密钥
         /// </summary>
         /// <param name="key">密钥</param>
-        /// <param name="secretLenght">密钥长度 - 1,64 DES 2,128其他</param>
-        internal byte[] DeriveKeyBytes(string key, int secretLenght, bool useHash)
+        /// <param name="secretLength">密钥长度 - 1,64 DES 2,128其他</param>
+        internal byte[] DeriveKeyBytes(string key, int secretLength, bool useHash)
         {
             if (string.IsNullOrEmpty(key))
             {
                 return new byte[0];
             }
 
-            while (key.Length < secretLenght / 8)
+            while (key.Length < secretLength / 8)
             {
                 key += key;
             }
-            byte[] array = Encoding.ASCII.GetBytes(key.Substring(0, secretLenght / 8));
+            byte[] keyBytes = Encoding.ASCII.GetBytes(key.Substring(0, secretLength / 8));
             if (useHash)
             {
-                array = new MD5CryptoServiceProvider().ComputeHash(array);
-                Array.Resize(ref array, secretLenght / 8);
+                keyBytes = new MD5CryptoServiceProvider().ComputeHash(keyBytes);
+                Array.Resize(ref keyBytes, secretLength / 8);
             }
-            return array;
+            return keyBytes;
         }
 
         /// <summary>
@@ -78,11 +78,11 @@ namespace WorldWeatherLite
             cryptoStream.Write(bytes, 0, bytes.Length);
             cryptoStream.FlushFinalBlock();
             memoryStream.Position = 0L;
-            byte[] array = new byte[Convert.ToInt32(memoryStream.Length)];
-            memoryStream.Read(array, 0, Convert.ToInt32(array.Length));
+            byte[] result = new byte[Convert.ToInt32(memoryStream.Length)];
+            memoryStream.Read(result, 0, result.Length);
             memoryStream.Close();
             cryptoStream.Close();
-            return array;
+            return result;
         }
 
         /// <summary>
@@ -102,24 +102,24 @@ namespace WorldWeatherLite
                 switch (encryptionType)
                 {
                     case EncryptionType.AES:
-                        byte[] array3 = DeriveKeyBytes(key, 128, useHash);
-                        transform = new AesManaged().CreateEncryptor(array3, array3);
+                        byte[] aesKey = DeriveKeyBytes(key, 128, useHash);
+                        transform = new AesManaged().CreateEncryptor(aesKey, aesKey);
                         break;
                     case EncryptionType.DES:
-                        byte[] array = DeriveKeyBytes(key, 64, useHash);
-                        transform = new DESCryptoServiceProvider().CreateEncryptor(array, array);
+                        byte[] desKey = DeriveKeyBytes(key, 64, useHash);
+                        transform = new DESCryptoServiceProvider().CreateEncryptor(desKey, desKey);
                         break;
                     case EncryptionType.TripleDES:
-                        byte[] array2 = DeriveKeyBytes(key, 128, useHash);
-                        transform = new TripleDESCryptoServiceProvider().CreateEncryptor(array2, array2);
+                        byte[] tripleDesKey = DeriveKeyBytes(key, 128, useHash);
+                        transform = new TripleDESCryptoServiceProvider().CreateEncryptor(tripleDesKey, tripleDesKey);
                         break;
                     case EncryptionType.RC2:
-                        byte[] array5 = DeriveKeyBytes(key, 128, useHash);
-                        transform = new RC2CryptoServiceProvider().CreateEncryptor(array5, array5);
+                        byte[] rc2Key = DeriveKeyBytes(key, 128, useHash);
+                        transform = new RC2CryptoServiceProvider().CreateEncryptor(rc2Key, rc2Key);
                         break;
                     default:
-                        byte[] rgbKey = DeriveKeyBytes(key, 128, useHash);
-                        transform = new RijndaelManaged().CreateEncryptor(rgbKey, rgbKey);
+                        byte[] rijndaelKey = DeriveKeyBytes(key, 128, useHash);
+                        transform = new RijndaelManaged().CreateEncryptor(rijndaelKey, rijndaelKey);
                         break;
                 }
                 result = ApplyTransform(bytes, transform);
@@ -148,24 +148,24 @@ namespace WorldWeatherLite
                 switch (encryptionType)
                 {
                     case EncryptionType.AES:
-                        byte[] array3 = DeriveKeyBytes(key, 128, useHash);
-                        transform = new AesManaged().CreateDecryptor(array3, array3);
+                        byte[] aesKey = DeriveKeyBytes(key, 128, useHash);
+                        transform = new AesManaged().CreateDecryptor(aesKey, aesKey);
                         break;
                     case EncryptionType.DES:
-                        byte[] array = DeriveKeyBytes(key, 64, useHash);
-                        transform = new DESCryptoServiceProvider().CreateDecryptor(array, array);
+                        byte[] desKey = DeriveKeyBytes(key, 64, useHash);
+                        transform = new DESCryptoServiceProvider().CreateDecryptor(desKey, desKey);
                         break;
                     case EncryptionType.TripleDES:
-                        byte[] array2 = DeriveKeyBytes(key, 128, useHash);
-                        transform = new TripleDESCryptoServiceProvider().CreateDecryptor(array2, array2);
+                        byte[] tripleDesKey = DeriveKeyBytes(key, 128, useHash);
+                        transform = new TripleDESCryptoServiceProvider().CreateDecryptor(tripleDesKey, tripleDesKey);
                         break;
                     case EncryptionType.RC2:
-                        byte[] array5 = DeriveKeyBytes(key, 128, useHash);
-                        transform = new RC2CryptoServiceProvider().CreateDecryptor(array5, array5);
+                        byte[] rc2Key = DeriveKeyBytes(key, 128, useHash);
+                        transform = new RC2CryptoServiceProvider().CreateDecryptor(rc2Key, rc2Key);
                         break;
                     default:
-                        byte[] rgbKey = DeriveKeyBytes(key, 128, useHash);
-                        transform = new RijndaelManaged().CreateDecryptor(rgbKey, rgbKey);
+                        byte[] rijndaelKey = DeriveKeyBytes(key, 128, useHash);
+                        transform = new RijndaelManaged().CreateDecryptor(rijndaelKey, rijndaelKey);
                         break;
                 }
                 result = ApplyTransform(bytes, transform);
