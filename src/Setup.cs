@@ -68,7 +68,7 @@ namespace WorldWeatherLite
       onLocationLoad(0);
       // Setting SelectedIndex raises SelectedIndexChanged, which reloads slot 0 again through
       // onLocationLoad.
-      setLocationCount(0);
+      setLocationIndex(0);
 
       // Update Key Button
       updateKeyButton();
@@ -99,7 +99,7 @@ namespace WorldWeatherLite
 
       // Clearing Items resets SelectedIndex to -1, so the current slot is remembered and restored
       // afterwards.
-      int tmpLastSelected = zipLocation.SelectedIndex;
+      int lastSelected = zipLocation.SelectedIndex;
       zipLocation.Items.Clear();
 
       // There are always ten slots. A slot with no saved name shows Constants.Undefined, so
@@ -107,14 +107,12 @@ namespace WorldWeatherLite
       for (int i = 0; i < 10; i++)
         zipLocation.Items.Add((!string.IsNullOrEmpty(profilelocations[i])) ? profilelocations[i] : Constants.Undefined);
 
-      setLocationCount(tmpLastSelected);
+      setLocationIndex(lastSelected);
     }
 
     public int GetTimezoneCount()
     {
-      ReadOnlyCollection<TimeZoneInfo> systemzones = TimeZoneInfo.GetSystemTimeZones();
-
-      return systemzones.Count;
+      return TimeZoneInfo.GetSystemTimeZones().Count;
     }
 
     private string GetConfigFolder()
@@ -304,14 +302,14 @@ namespace WorldWeatherLite
     #region Events
 
     /// <summary>
-    /// An empty zone means detection by the public IP; otherwise the text is looked up by name. A
+    /// An empty city means detection by the public IP; otherwise the text is looked up by name. A
     /// null result and a result with zero non-null entries both show the same error.
     /// </summary>
-    private void buttonLocationCheck_Click(string zone)
+    private void detectLocation(string city)
     {
       Cursor = Cursors.WaitCursor;
       DetectGeoLocation get = new DetectGeoLocation();
-      var locations = !string.IsNullOrEmpty(zone) ? get.GetGeoLocationByName(zone) : get.GetGeoLocationByIP(GetIPAddress());
+      var locations = !string.IsNullOrEmpty(city) ? get.GetGeoLocationByName(city) : get.GetGeoLocationByIP(GetIPAddress());
       Cursor = Cursors.Default;
 
       if (locations != null)
@@ -1569,12 +1567,12 @@ namespace WorldWeatherLite
     /// <summary>
     /// The selected combo index is the slot number, 0–9. It is -1 if nothing is selected.
     /// </summary>
-    private int getLocationCount()
+    private int getLocationIndex()
     {
       return zipLocation.SelectedIndex;
     }
 
-    private void setLocationCount(int index)
+    private void setLocationIndex(int index)
     {
       zipLocation.SelectedIndex = index;
     }
@@ -1588,13 +1586,13 @@ namespace WorldWeatherLite
       {
         // Saves into the selected slot before the list is rebuilt. populateLocations then restores
         // the same selection, so the message shows the same slot.
-        saveLocation(getLocationCount());
+        saveLocation(getLocationIndex());
 
         // Load dropbox.
         populateLocations();
 
         // Slots are shown to the user as 1-based, so slot 0 appears as 1.
-        MessageBox.Show(Constants.SAVE_MSG + (getLocationCount() + 1) + Constants.SAVE_MSG2, _plugin.Name, MessageBoxButtons.OK, MessageBoxIcon.Information);
+        MessageBox.Show(Constants.SAVE_MSG + (getLocationIndex() + 1) + Constants.SAVE_MSG2, _plugin.Name, MessageBoxButtons.OK, MessageBoxIcon.Information);
       }
       else
         MessageBox.Show(Constants.SAVE_EMPTY, _plugin.Name, MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -1607,15 +1605,15 @@ namespace WorldWeatherLite
     {
       // Removes the entries first and then reloads, so the fields show the defaults of an empty
       // slot.
-      removeLocation(getLocationCount());
+      removeLocation(getLocationIndex());
 
       // Load query
-      onLocationLoad(getLocationCount());
+      onLocationLoad(getLocationIndex());
 
       // Load dropbox.
       populateLocations();
 
-      MessageBox.Show(Constants.SAVE_MSG + (getLocationCount() + 1) + Constants.SAVE_MSG3, _plugin.Name, MessageBoxButtons.OK, MessageBoxIcon.Information);
+      MessageBox.Show(Constants.SAVE_MSG + (getLocationIndex() + 1) + Constants.SAVE_MSG3, _plugin.Name, MessageBoxButtons.OK, MessageBoxIcon.Information);
     }
 
     /// <summary>
@@ -1623,7 +1621,7 @@ namespace WorldWeatherLite
     /// </summary>
     private void zipLocation_SelectedIndexChanged(object sender, EventArgs e)
     {
-      onLocationLoad(getLocationCount());
+      onLocationLoad(getLocationIndex());
     }
 
     /// <summary>
@@ -1631,7 +1629,7 @@ namespace WorldWeatherLite
     /// </summary>
     private void buttonZipInfo_Click(object sender, EventArgs e)
     {
-      buttonLocationCheck_Click(!string.IsNullOrEmpty(tbZipLocation.Text) ? tbZipLocation.Text : string.Empty);
+      detectLocation(!string.IsNullOrEmpty(tbZipLocation.Text) ? tbZipLocation.Text : string.Empty);
     }
 
     private void keyProvider_SelectedIndexChanged(object sender, EventArgs e)
@@ -1826,7 +1824,7 @@ namespace WorldWeatherLite
       settingsSecretKeysSave();
 
       // Save Queries.
-      saveLocation(getLocationCount());
+      saveLocation(getLocationIndex());
 
       Close();
     }
