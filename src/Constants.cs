@@ -70,7 +70,7 @@ namespace WorldWeatherLite
     #region Texts
 
     public const string Undefined = "Undefined";
-    public const string COMMA = ".";
+    public const string POINT = ".";
     public const string SEPARATOR = ", ";
     public const string TITLE = "{0} Setup";
     public const string VERSION_TEXT = "{0} version {1}";

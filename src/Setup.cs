@@ -355,8 +355,8 @@ namespace WorldWeatherLite
       // Formats invariantly and then swaps its point for the current decimal separator, so the
       // text matches what the user's culture expects. For example, 14.42 is shown as "14,42" under
       // a comma-decimal culture.
-      tbZipLonlit.Text = location.Longitude.ToString(CultureInfo.InvariantCulture).Replace(Constants.COMMA, NumberFormatInfo.CurrentInfo.NumberDecimalSeparator);
-      tbZipLatlit.Text = location.Latitude.ToString(CultureInfo.InvariantCulture).Replace(Constants.COMMA, NumberFormatInfo.CurrentInfo.NumberDecimalSeparator);
+      tbZipLonlit.Text = location.Longitude.ToString(CultureInfo.InvariantCulture).Replace(Constants.POINT, NumberFormatInfo.CurrentInfo.NumberDecimalSeparator);
+      tbZipLatlit.Text = location.Latitude.ToString(CultureInfo.InvariantCulture).Replace(Constants.POINT, NumberFormatInfo.CurrentInfo.NumberDecimalSeparator);
     }
 
     /// <summary>
@@ -1796,7 +1796,7 @@ namespace WorldWeatherLite
       _plugin.Name = Constants.NAME;
       _plugin.NameInternal = Constants.NAME_INTERNAL;
       _plugin.NameDisplay = Constants.NAME_DISPLAY;
-      _plugin.Suffix = Constants.SUFFIX + _plugin.NameInternal + Constants.COMMA;
+      _plugin.Suffix = Constants.SUFFIX + _plugin.NameInternal + Constants.POINT;
       _plugin.Author = Constants.AUTHOR;
       _plugin.SkinFile = (_plugin.NameInternal + Constants.SKIN_FILE).ToLower();
       _plugin.ConfigurationFile = Constants.CONFIG_FILE;
