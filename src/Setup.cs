@@ -1653,8 +1653,8 @@ namespace WorldWeatherLite
 
     private void updateKeyButton()
     {
-      // Only items 2 and 3 of keyProvider have an editable key.
-      buttonKeyInfo.Enabled = keyProvider.SelectedIndex == 2 || keyProvider.SelectedIndex == 3;
+      // Only the WeatherUnderground and WorldWeatherOnline keys can be edited.
+      buttonKeyInfo.Enabled = keyProvider.SelectedIndex == (int)Variables.WeatherProvider.WeatherUnderground || keyProvider.SelectedIndex == (int)Variables.WeatherProvider.WorldWeatherOnline;
     }
 
     #endregion
