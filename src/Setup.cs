@@ -1786,7 +1786,7 @@ namespace WorldWeatherLite
     #region Plugin Settings
 
     /// <summary>
-    /// For the setup is loaded.
+    /// Fills the plugin's names and files, and the window's title and texts.
     /// </summary>
     private void initPlugin()
     {
